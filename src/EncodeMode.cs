@@ -1,0 +1,11 @@
+/// <summary>
+/// Names a choice of text encoding.
+/// </summary>
+public enum EncodeMode
+{
+	ASCII,
+	UTF7,
+	UTF8,
+	Unicode,
+	UTF32,
+}
