@@ -22,16 +22,20 @@ public class StartCustomGame : MonoBehaviour {
         StartCoroutine(CloseCustomGameScreen());
     }
 
+    public void OpenCustomGameScreenMethod()
+    {
+        StartCoroutine(OpenCustomGameScreen());
+    }
+
     IEnumerator OpenCustomGameScreen()
     {
         CustomGameScreen.gameObject.SetActive(true);
 
-        // With t starting at 0 the loop condition is false at once, so this only activates the
-        // screen.
+        // Runs the wipe curve forwards from 0 to 1 over menuWipeDuration seconds.
         float t = 0;
-        while(t > 1)
+        while(t < 1)
         {
-            t -= Time.deltaTime / GameMaster.menuWipeDuration;
+            t += Time.deltaTime / GameMaster.menuWipeDuration;
             CustomGameScreen.value = GameMaster.menuWipeCurve.Evaluate(t);
             yield return null;
         }
