@@ -257,7 +257,7 @@ namespace UnityEngine
                 foreach (Coroutine coroutine in coroutines.ToList())
                 {
                     // A coroutine stops with its object, as in Unity.
-                    if (objects.Contains(coroutine.owner.gameObject) && coroutine.owner.gameObject.activeInHierarchy)
+                    if (IsLive(coroutine.owner))
                         coroutine.Step();
                     else
                         coroutine.done = true;
@@ -281,10 +281,16 @@ namespace UnityEngine
 
         static void Send(MonoBehaviour behaviour, string message)
         {
-            if (!objects.Contains(behaviour.gameObject) || !behaviour.gameObject.activeInHierarchy)
+            if (!IsLive(behaviour))
                 return;
             MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
             method?.Invoke(behaviour, null);
+        }
+
+        // Still in the scene and active: the only behaviours that get messages and run coroutines.
+        static bool IsLive(MonoBehaviour behaviour)
+        {
+            return objects.Contains(behaviour.gameObject) && behaviour.gameObject.activeInHierarchy;
         }
 
         internal static IEnumerable<GameObject> Tree(GameObject root)

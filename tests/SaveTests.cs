@@ -69,18 +69,14 @@ public class SaveTests
         Assert.False(SerializeTools.GameExists(Application.companyName, "Other Game"));
 
         ScriptableOptions kept = options;
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
+        string log = SceneTests.Logged(() =>
         {
             XML.Load(ref kept, "missing.xml", false);
             JSON.Load(ref kept, "missing.json", true);
-        }
-        finally { Console.SetOut(console); }
+        });
         Assert.Same(options, kept);
         Assert.Equal(70, kept.musicVolume);
-        Assert.Contains("File doesn't exist at path", log.ToString());
+        Assert.Contains("File doesn't exist at path", log);
     }
 
     [Fact]

@@ -16,7 +16,7 @@ public class SceneTests
 
     static T Make<T>() where T : Component => GameTests.Make<T>(typeof(T).Name);
 
-    static string Logged(Action action)
+    internal static string Logged(Action action)
     {
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();
