@@ -180,9 +180,10 @@ public class Stress : MonoBehaviour {
             if (StressOrb.value < StressPoints / DamageMax)
             {
                 // Update from bad to worse health
-                StressOrb.value += UIUpdateLength * Time.fixedDeltaTime;
+                StressOrb.value += UIUpdateLength * Time.deltaTime;
 
-                if (StressOrb.value >= StressPoints / DamageMax)
+                // A full orb is not done: it overflows below.
+                if (StressOrb.value >= StressPoints / DamageMax && StressOrb.value < 1.0f)
                 {
                     // We'are done!
                     StressOrb.value = StressPoints / DamageMax;
@@ -245,7 +246,7 @@ public class Stress : MonoBehaviour {
             else if(StressOrb.value > StressPoints / DamageMax)
             {
                 // Update from bad to worse health
-                StressOrb.value += UIUpdateLength * Time.fixedDeltaTime;
+                StressOrb.value += UIUpdateLength * Time.deltaTime;
 
                 // Max out at 1
                 if (StressOrb.value >= 1.0f)

@@ -68,7 +68,7 @@ public class XML : MonoBehaviour
 
         if (File.Exists(path))
         {
-            XmlSerializer xmlSerializer = new XmlSerializer(obj.GetType());
+            XmlSerializer xmlSerializer = new XmlSerializer(obj == null ? typeof(T) : obj.GetType());
             FileStream fileStream = new FileStream(path, FileMode.Open);
 
             if (useEncryption)

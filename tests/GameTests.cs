@@ -206,6 +206,12 @@ public class GameTests
         Assert.Equal(0, stress.StressKeyCount());
         Assert.Equal(0.8f, stress.HealthBar.value, 3);
         Assert.Equal(0.1f, stress.StressOrb.value, 3);
+
+        // The leftover point and 9 more fill the orb exactly, which overflows too.
+        stress.AddStress(9);
+        StepUntil(() => !stress.displayingStress);
+        Assert.Equal(0.6f, stress.HealthBar.value, 3);
+        Assert.Equal(0f, stress.StressOrb.value);
     }
 
     [Fact]

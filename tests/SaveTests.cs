@@ -40,7 +40,8 @@ public class SaveTests
     {
         XML.Save(options, "saves/slot1.xml", false);
         Assert.Contains("<musicVolume>70</musicVolume>", SerializeTools.Read("saves/slot1.xml"));
-        ScriptableOptions loaded = new ScriptableOptions();
+        // A null variable is filled with a new object of its declared type.
+        ScriptableOptions loaded = null;
         XML.Load(ref loaded, "saves/slot1.xml", false);
         AssertSameOptions(loaded);
 
