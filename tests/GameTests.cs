@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Jobs 1-5: the game's scene, built as the scene would build it, played frame by frame.</summary>
+/// <summary>The game's scene, built as the scene would build it, played frame by frame.</summary>
 public class GameTests
 {
     readonly Camera camera;

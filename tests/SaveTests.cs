@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9-12: options and save files, with Application's paths in a temporary folder.</summary>
+/// <summary>Options and save files, with Application's paths in a temporary folder.</summary>
 public class SaveTests
 {
     readonly ScriptableOptions options = new ScriptableOptions { key1 = KeyCode.W, key4 = KeyCode.Space, musicVolume = 70, screenShakeMultiplier = 1.5f, animateBackgrounds = true };

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 6-8, 13 and 14: the other scenes' scripts, run from their MonoBehaviour messages.</summary>
+/// <summary>The other scenes' scripts, run from their MonoBehaviour messages.</summary>
 public class SceneTests
 {
     public SceneTests()
