@@ -60,7 +60,7 @@ public class Stress : MonoBehaviour {
     /// </summary>
     /// <param name="ignoreKey"></param>
     /// <returns>IsOkay</returns>
-    public bool CheckStressKeys(KeyCode ignoreKey = 0)
+    public bool CheckStressKeys(KeyCode ignoreKey = KeyCode.None)
     {
         bool isOkay = true;
         string keyString = string.Empty;
