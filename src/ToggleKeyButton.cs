@@ -30,8 +30,8 @@ public class ToggleKeyButton : MonoBehaviour {
     {
         // The colour follows the result returned by the settings, which decides whether the key is
         // now active.
-        bool success = buttonSettings.ToggleKey(toggleKey);
-        if (success)
+        bool nowActive = buttonSettings.ToggleKey(toggleKey);
+        if (nowActive)
         {
             button.color = enabledColour;
         }
